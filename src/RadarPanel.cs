@@ -1025,12 +1025,11 @@ namespace Velsavex.Windows.Forms
 
                 for(int i = 0; i < table.Rows.Count; i++)
                 {
-                    // The scan stops at the first row with any empty field, so that row and every
-                    // row after it are dropped.
+                    // A row with any empty field is skipped, and the scan goes on with the next row.
                     if (table.Rows[i].ItemArray[0] == System.DBNull.Value || 
                         table.Rows[i].ItemArray[1] == System.DBNull.Value ||
                         table.Rows[i].ItemArray[2] == System.DBNull.Value ||
-                        table.Rows[i].ItemArray[3] == System.DBNull.Value) break;
+                        table.Rows[i].ItemArray[3] == System.DBNull.Value) continue;
 
                     // New grid rows default to Distance -1 and Angle 0. A row given only a name
                     // and host passes the check above and is drawn out of range at 0°.
