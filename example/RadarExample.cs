@@ -2,7 +2,6 @@ namespace Velsavex.Windows.Forms
 {
 
 	using System;
-	using System.Drawing;
 	using System.Windows.Forms;
 
 	/// <summary>

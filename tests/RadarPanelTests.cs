@@ -51,6 +51,9 @@ namespace Velsavex.Windows.Forms.Tests
 			return panel;
 		}
 
+		/// <summary>
+		/// A target whose host name is its name followed by ".example"
+		/// </summary>
 		private static PingBoggyItem Item(string name, float distance, float angle)
 		{
 			PingBoggyItem item = new PingBoggyItem();
@@ -58,16 +61,14 @@ namespace Velsavex.Windows.Forms.Tests
 			return item;
 		}
 
-		private static void SetWave(RadarPanel panel, float wave)
-		{
-			typeof(RadarPanel).GetField("wave", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(panel, wave);
-		}
+		/// <summary>
+		/// The panel's protected sweep position
+		/// </summary>
+		private static readonly FieldInfo Wave = typeof(RadarPanel).GetField("wave", BindingFlags.NonPublic | BindingFlags.Instance);
 
-		private static float GetWave(RadarPanel panel)
-		{
-			return (float)typeof(RadarPanel).GetField("wave", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(panel);
-		}
-
+		/// <summary>
+		/// What the panel paints, drawn into a bitmap of its size
+		/// </summary>
 		private static Bitmap Paint(Control panel)
 		{
 			Bitmap bitmap = new Bitmap(panel.Width, panel.Height);
@@ -148,7 +149,7 @@ namespace Velsavex.Windows.Forms.Tests
 			// With the ring front at 50 of range 100, the item at 30 is 20 behind it, the one at 70
 			// is 80 behind.
 			OmniDirectionalRadarPanel panel = Panel<OmniDirectionalRadarPanel>(Item("A", 30, 90), Item("B", 70, 270));
-			SetWave(panel, 0.5F);
+			Wave.SetValue(panel, 0.5F);
 			Bitmap bitmap = Paint(panel);
 
 			Assert.True(Count(bitmap, 100 + 47.5 * Math.Cos(Math.PI / 4), 100 + 47.5 * Math.Sin(Math.PI / 4), 1, Color.YellowGreen) > 0);
@@ -164,7 +165,7 @@ namespace Velsavex.Windows.Forms.Tests
 			PingRadarPanel panel = (PingRadarPanel)Activator.CreateInstance(type);
 			panel.Size = new Size(200, 200);
 			panel.Items.AddRange(new PingBoggyItem[] { Item("N", -1, 90), Item("R", 100, 180), Item("I", 99, 270) });
-			SetWave(panel, 0.99F);
+			Wave.SetValue(panel, 0.99F);
 			Bitmap bitmap = Paint(panel);
 
 			Assert.True(Count(bitmap, 100, 195, 1, Color.Red) > 0);
@@ -190,27 +191,27 @@ namespace Velsavex.Windows.Forms.Tests
 			panel.WaveSpeed = 10;
 			panel.SweepStep = 0.1F;
 			panel.Sweep = true;
-			PumpUntil(delegate { return GetWave(panel) >= 0.25F; });
+			PumpUntil(delegate { return (float)Wave.GetValue(panel) >= 0.25F; });
 			panel.Sweep = false;
-			float wave = GetWave(panel);
+			float wave = (float)Wave.GetValue(panel);
 			PumpUntil(delegate { return false; });
 
 			Assert.InRange(wave, 0.25F, 0.95F);
-			Assert.Equal(wave, GetWave(panel));
+			Assert.Equal(wave, (float)Wave.GetValue(panel));
 		}
 
 		[Fact]
 		public void WaveGoesBackToZeroAtOne()
 		{
 			UniDirectionalRadarPanel panel = Panel<UniDirectionalRadarPanel>();
-			SetWave(panel, 0.9F);
+			Wave.SetValue(panel, 0.9F);
 			panel.WaveSpeed = 10;
 			panel.SweepStep = 0.2F;
 			panel.Sweep = true;
-			PumpUntil(delegate { return GetWave(panel) != 0.9F; });
+			PumpUntil(delegate { return (float)Wave.GetValue(panel) != 0.9F; });
 			panel.Sweep = false;
 
-			Assert.Equal(0F, GetWave(panel));
+			Assert.Equal(0F, (float)Wave.GetValue(panel));
 		}
 
 		[Fact]
