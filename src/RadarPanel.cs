@@ -351,6 +351,7 @@ using System.Windows.Forms;
 		/// <param name="e">EventArgs</param>
 		protected override void OnResize(EventArgs e) 
 		{
+			base.OnResize(e);
 			// Invalidate the client area so it will be redrawn.
 			Invalidate();
 		}
@@ -537,6 +538,7 @@ namespace Velsavex.Windows.Forms
 			// 70.
 			int baseRadius = Math.Min(ClientRectangle.Width/2, ClientRectangle.Height/2) - 5;
 			Pen pen = new Pen(GridColor, 1);
+			SolidBrush fontBrush = new SolidBrush(FontColor);
 			
 			float grid;
 			float drawRadius;
@@ -547,7 +549,7 @@ namespace Velsavex.Windows.Forms
                 drawRadius = baseRadius * grid;
 
 				g.DrawEllipse(pen, (float) -drawRadius, (float)-drawRadius, (float)drawRadius * 2, (float)drawRadius * 2);
-                g.DrawString(grid.ToString(), this.Font, new System.Drawing.SolidBrush(FontColor), drawRadius, 0);
+                g.DrawString(grid.ToString(), this.Font, fontBrush, drawRadius, 0);
 			}
 
 			int i;
@@ -560,6 +562,7 @@ namespace Velsavex.Windows.Forms
 				g.DrawLine(pen, 0, 0, drawX, drawY);
 			}
             pen.Dispose();
+            fontBrush.Dispose();
 		}
 
 		/// <summary>
@@ -572,9 +575,13 @@ namespace Velsavex.Windows.Forms
             // Only Cancel discards the edit. Otherwise Items becomes a new collection from Get,
             // and references to the old collection keep the old entries.
             if(hostsListForm.ShowDialog() == DialogResult.Cancel) 
+            {
+                hostsListForm.Dispose();
                 return;
+            }
             
             Items = hostsListForm.Get();
+            hostsListForm.Dispose();
 
             Invalidate();
 		}
@@ -588,8 +595,9 @@ namespace Velsavex.Windows.Forms
                         {
                                 // Until SaveAs or LoadFrom sets a dialog path, currentFile is
                                 // relative, so the default file lands in the process's working
-                                // directory. The writer creates or overwrites it.
-                                System.Xml.XmlTextWriter xWriter = new System.Xml.XmlTextWriter(this.currentFile, System.Text.Encoding.UTF8);
+                                // directory. The writer creates or overwrites it, and is closed on
+                                // leaving this block, a failure included.
+                                using System.Xml.XmlTextWriter xWriter = new System.Xml.XmlTextWriter(this.currentFile, System.Text.Encoding.UTF8);
                                         
                                 // インデント
                                 xWriter.Formatting = System.Xml.Formatting.Indented;
@@ -691,7 +699,8 @@ namespace Velsavex.Windows.Forms
                 {
                         try
                         {
-                            System.Xml.XmlTextReader xReader = new System.Xml.XmlTextReader(currentFile);
+                            // The reader is closed on leaving this block, a failure included.
+                            using System.Xml.XmlTextReader xReader = new System.Xml.XmlTextReader(currentFile);
                             // With DTD processing prohibited, a file containing a DOCTYPE makes
                             // Read throw, and the catch reports it like any other load failure.
                             xReader.DtdProcessing = System.Xml.DtdProcessing.Prohibit;
@@ -1114,6 +1123,7 @@ namespace Velsavex.Windows.Forms
             float  normalizeAngle = 0.0F;
 
             SolidBrush boggyBrush;
+            SolidBrush fontBrush = new SolidBrush(FontColor);
 
             float diameter = 0.0F;
             float boggyX; float boggyY;
@@ -1142,7 +1152,7 @@ namespace Velsavex.Windows.Forms
                             boggyX - diameter/2, boggyY - diameter/2,
                             diameter, diameter);
 
-                    g.DrawString(item.DisplayName, this.Font, new System.Drawing.SolidBrush(OutOfRangeColor),
+                    g.DrawString(item.DisplayName, this.Font, boggyBrush,
                             boggyX, boggyY);
                     boggyBrush.Dispose();
                 }
@@ -1178,11 +1188,12 @@ namespace Velsavex.Windows.Forms
                             alpha, alpha);
 
                     // The cast truncates the distance toward zero, so 42.9 prints as "Name-42".
-                    g.DrawString(item.DisplayName + "-" + (int)item.Distance, this.Font, new System.Drawing.SolidBrush(FontColor),
+                    g.DrawString(item.DisplayName + "-" + (int)item.Distance, this.Font, fontBrush,
                             drawX, drawY);
                     boggyBrush.Dispose();
                 }
             }
+            fontBrush.Dispose();
         }
 	}
 }
@@ -1248,6 +1259,7 @@ namespace Velsavex.Windows.Forms
             float  normalizeAngle = 0.0F;
 
             SolidBrush boggyBrush;
+            SolidBrush fontBrush = new SolidBrush(FontColor);
 
             float diameter = 0.0F;
             float boggyX; float boggyY;
@@ -1267,7 +1279,7 @@ namespace Velsavex.Windows.Forms
                             boggyX - diameter/2, boggyY - diameter/2,
                             diameter, diameter);
 
-                    g.DrawString(item.DisplayName, this.Font, new System.Drawing.SolidBrush(OutOfRangeColor),
+                    g.DrawString(item.DisplayName, this.Font, boggyBrush,
                             boggyX, boggyY);
                     boggyBrush.Dispose();
                 }
@@ -1297,12 +1309,12 @@ namespace Velsavex.Windows.Forms
                             drawX - alpha/2, drawY - alpha/2,
                             alpha, alpha);
 
-                    g.DrawString(item.DisplayName + "-" + (int)item.Distance, this.Font, new System.Drawing.SolidBrush(FontColor),
+                    g.DrawString(item.DisplayName + "-" + (int)item.Distance, this.Font, fontBrush,
                             drawX, drawY);
                     boggyBrush.Dispose();
                 }
             }
-            
+            fontBrush.Dispose();
         }
 
         public OmniDirectionalRadarPanel() : base()
