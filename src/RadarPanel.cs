@@ -548,7 +548,7 @@ namespace Velsavex.Windows.Forms
                 // with a distance in range units. The first ring has zero size.
                 drawRadius = baseRadius * grid;
 
-				g.DrawEllipse(pen, (float) -drawRadius, (float)-drawRadius, (float)drawRadius * 2, (float)drawRadius * 2);
+				g.DrawEllipse(pen, -drawRadius, -drawRadius, drawRadius * 2, drawRadius * 2);
                 g.DrawString(grid.ToString(), this.Font, fontBrush, drawRadius, 0);
 			}
 
@@ -557,8 +557,8 @@ namespace Velsavex.Windows.Forms
 			float drawY;
 			for(i = 0 ; i < 360 ; i = i+30)
 			{
-				drawX = (float)(baseRadius * Math.Cos(Math.PI * (float)i / 180.0));
-				drawY = (float)(baseRadius * Math.Sin(Math.PI * (float)i / 180.0));
+				drawX = (float)(baseRadius * Math.Cos(Math.PI * i / 180.0));
+				drawY = (float)(baseRadius * Math.Sin(Math.PI * i / 180.0));
 				g.DrawLine(pen, 0, 0, drawX, drawY);
 			}
             pen.Dispose();
@@ -1100,9 +1100,7 @@ namespace Velsavex.Windows.Forms
         /// <param name="g">Graphics</param>
         protected void DrawWave(System.Drawing.Graphics g)
         {
-            int baseRadius = 0;
-
-            baseRadius = Math.Min(ClientRectangle.Width/2, ClientRectangle.Height/2) - 5;
+            int baseRadius = Math.Min(ClientRectangle.Width/2, ClientRectangle.Height/2) - 5;
             Pen pen = new Pen(Color.YellowGreen, 1);
             // wave is a fraction of a full turn, so the line points at wave * 360 degrees, the
             // same angle DrawBoggy measures fading from.
@@ -1238,9 +1236,7 @@ namespace Velsavex.Windows.Forms
         /// <param name="g">Graphics</param>
         protected void DrawWave(System.Drawing.Graphics g)
         {
-            int baseRadius = 0;
-
-            baseRadius = Math.Min(ClientRectangle.Width/2, ClientRectangle.Height/2) - 5;
+            int baseRadius = Math.Min(ClientRectangle.Width/2, ClientRectangle.Height/2) - 5;
             Pen pen = new Pen(Color.YellowGreen, 1);
             // The ring grows from the centre to the outer circle as wave goes from 0 to 1.
             float drawRadius = wave * baseRadius;
