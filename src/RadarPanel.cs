@@ -714,7 +714,7 @@ namespace Velsavex.Windows.Forms
                             // cleared at each end tag; each Text node is routed by it. Indentation
                             // between elements arrives as Whitespace nodes, not Text, so it never
                             // reaches that switch.
-                            int level = 0; string text = "";
+                            string text = "";
 
                             while(xReader.Read())
                             {
@@ -726,7 +726,7 @@ namespace Velsavex.Windows.Forms
                                         // constructor value. An empty <PingRadarData /> is never
                                         // added.
                                         if( xReader.Name == "PingRadarData" ) Items.Add(item);
-                                        level--; text="";
+                                        text="";
                                         break;
                                     case System.Xml.XmlNodeType.Element:
                                         // A new item is made only at a PingRadarData start tag.
@@ -734,7 +734,7 @@ namespace Velsavex.Windows.Forms
                                         // such tag finds item null and throws, and the catch below
                                         // reports it.
                                         if( xReader.Name == "PingRadarData" ) item = new PingBoggyItem();
-                                        level++; text = xReader.Name;
+                                        text = xReader.Name;
                                         break;
                                     case System.Xml.XmlNodeType.Text:
                                         switch(text)
