@@ -12,7 +12,7 @@ namespace Velsavex.Windows.Forms.Tests
 	using Xunit;
 
 	/// <summary>
-	/// The jobs of the radar panels, the host table dialog and the XML file, run the way a
+	/// What the radar panels, the host table dialog and the XML file do, run the way a
 	/// Windows Forms program uses them.
 	/// </summary>
 	public class RadarPanelTests : IDisposable
